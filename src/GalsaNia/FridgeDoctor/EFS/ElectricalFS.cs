@@ -4,7 +4,6 @@ using MaterialUI;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using Vleo20.UI;
 
 namespace GalsaNia.FridgeDoctor.EFS
 {
