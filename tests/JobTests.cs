@@ -28,6 +28,17 @@ public class JobTests
         return scene.Run("tap " + line.Substring(1, line.IndexOf(']') - 1));
     }
 
+    /// <summary>
+    /// Builds the Scene and taps the labels in order, as a user opens a page.
+    /// </summary>
+    internal static Scene Open(params string[] labels)
+    {
+        var scene = new Scene();
+        foreach (string label in labels)
+            Tap(scene, label);
+        return scene;
+    }
+
     internal static List<string> Type(Scene scene, params string[] values)
     {
         for (int i = 0; i < values.Length; i++)
@@ -67,8 +78,7 @@ public class JobTests
     [Fact]
     public void ChartShowsEachRowAndReusesRowsForAnotherChart()
     {
-        var scene = new Scene();
-        Tap(scene, "Pressure Temperature Chart");
+        Scene scene = Open("Pressure Temperature Chart");
 
         List<string> chart = Tap(scene, "R134a");
         Assert.Equal(new[] { "Pressure Temperature Chart", "[1] Back", "Chart R134a", "°F  °C  PSIG  KPA" }, chart.Take(4));
@@ -139,10 +149,7 @@ public class JobTests
     public void OneValueConvertsWithFourDecimalsAndAlertsWhenEmpty()
     {
         var output = CaptureOutput();
-        var scene = new Scene();
-        Tap(scene, "Unit Conversion");
-        Tap(scene, "Temperature");
-        Tap(scene, "Celsius to Fahrenheit");
+        Scene scene = Open("Unit Conversion", "Temperature", "Celsius to Fahrenheit");
 
         Type(scene, "100");
         Assert.Equal(new[] { "[2] Convert", "212.0000", "°F" }, Tap(scene, "Convert").TakeLast(3));
@@ -158,11 +165,7 @@ public class JobTests
     public void FormulasTakeTwoThreeAndFourInputsWithInfoAndBack()
     {
         var output = CaptureOutput();
-        var scene = new Scene();
-        Tap(scene, "Unit Conversion");
-        Tap(scene, "Electrical");
-        Tap(scene, "Ohm's Law");
-        Tap(scene, "Current");
+        Scene scene = Open("Unit Conversion", "Electrical", "Ohm's Law", "Current");
 
         Type(scene, "230");
         Assert.Equal("[3] Convert", Tap(scene, "Convert").Last());

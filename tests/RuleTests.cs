@@ -32,11 +32,7 @@ public class RuleTests
     [InlineData("Power", "Power", "230", "10", "2300")]
     public void EachTwoInputFormulaFollowsItsResultUnit(string group, string formula, string a, string b, string result)
     {
-        var scene = new Scene();
-        JobTests.Tap(scene, "Unit Conversion");
-        JobTests.Tap(scene, "Electrical");
-        JobTests.Tap(scene, group);
-        JobTests.Tap(scene, formula);
+        Scene scene = JobTests.Open("Unit Conversion", "Electrical", group, formula);
         JobTests.Type(scene, a, b);
 
         Assert.Equal(result, JobTests.Tap(scene, "Convert")[^2]);
