@@ -37,6 +37,12 @@ public class PushNotifManager : MonoBehaviour
         UnityEngine.Debug.Log("pushState.subscriptionStatus.userId : " + pushState.subscriptionStatus.userId);
     }
 
+    void OnDestroy()
+    {
+        OneSignal.permissionObserver -= OneSignal_permissionObserver;
+        OneSignal.subscriptionObserver -= OneSignal_subscriptionObserver;
+    }
+
     void OneSignal_subscriptionObserver(OSSubscriptionStateChanges stateChanges)
     {
         Debug.Log("stateChanges: " + stateChanges);

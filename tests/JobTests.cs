@@ -155,7 +155,9 @@ public class JobTests
         Assert.Equal(new[] { "[2] Convert", "212.0000", "°F" }, Tap(scene, "Convert").TakeLast(3));
         Assert.Equal(new[] { "[2] Convert", "212.0000" }, Type(scene, "").TakeLast(2));
         Assert.Equal(new[] { "[2] Convert", "212.0000" }, Tap(scene, "Convert").TakeLast(2));
-        Assert.Equal("Alert" + Environment.NewLine + "Please enter a value" + Environment.NewLine, output.ToString());
+        Type(scene, "-");
+        Assert.Equal(new[] { "[2] Convert", "212.0000" }, Tap(scene, "Convert").TakeLast(2));
+        Assert.Equal(string.Concat(Enumerable.Repeat("Alert" + Environment.NewLine + "Please enter a value" + Environment.NewLine, 2)), output.ToString());
 
         Assert.Contains("[2] Celsius to Fahrenheit", Tap(scene, "Back"));
         Assert.Contains("[2] Temperature", Tap(scene, "Back"));
@@ -170,6 +172,8 @@ public class JobTests
         Type(scene, "230");
         Assert.Equal("[3] Convert", Tap(scene, "Convert").Last());
         Assert.StartsWith("Alert", output.ToString());
+        Type(scene, "230", ".");
+        Assert.Equal("[3] Convert", Tap(scene, "Convert").Last());
         Type(scene, "230", "46");
         Assert.Equal(new[] { "5", "A" }, Tap(scene, "Convert").TakeLast(2));
 

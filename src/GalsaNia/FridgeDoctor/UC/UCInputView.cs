@@ -11,7 +11,7 @@ namespace GalsaNia.FridgeDoctor.UC
         [SerializeField] private TMP_InputField input;
         [SerializeField] private TextMeshProUGUI unit;
 
-        public bool HasValue { get { return input.text.Length > 0; } }
+        public bool HasValue { get { float value; return float.TryParse(input.text, out value); } }
 
         /// <summary>
         /// Read with the current culture's format, as the single-input page reads its value.

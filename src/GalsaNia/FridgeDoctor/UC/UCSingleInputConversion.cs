@@ -116,8 +116,9 @@ namespace GalsaNia.FridgeDoctor.UC
 
         public void OnConvertInput()
         {
-            // Only empty text is stopped here, with an alert, before parsing.
-            if (input.text.Length == 0)
+            // Empty text, or text that is not a number, is stopped here with an alert.
+            float value;
+            if (!float.TryParse(input.text, out value))
             {
                 new MNPopup(FDLocalization.Misc_Lang["common"]["alert"].ToString(),FDLocalization.Misc_Lang["common"]["enter_val"].ToString())
                         .AddAction(FDLocalization.Misc_Lang["common"]["ok"].ToString(), () => { Debug.Log("OK action callback"); })
@@ -133,7 +134,7 @@ namespace GalsaNia.FridgeDoctor.UC
 
             // The result always has four decimals, for example 12.5 shows as "12.5000". The number
             // is read with the current culture's format.
-            result.text = Converter.Convert(currentItem.from, currentItem.to, float.Parse(input.text)).ToString("0.0000");
+            result.text = Converter.Convert(currentItem.from, currentItem.to, value).ToString("0.0000");
             to_text.text = currentItem.to_text;
         }
     }
