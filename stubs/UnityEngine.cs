@@ -70,7 +70,6 @@ namespace UnityEngine
         /// Every object here is a UI object, so its transform is a RectTransform.
         /// </summary>
         public Transform transform { get; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy

@@ -13,8 +13,6 @@ namespace GalsaNia.FridgeDoctor.MFS
             myText.text += text;
             var txt = myText.text;
 
-            myText.text = txt;
-
             Debug.Log(txt);
             Debug.Log(txt.Length);
 

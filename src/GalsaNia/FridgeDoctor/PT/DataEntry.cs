@@ -23,8 +23,6 @@ namespace GalsaNia.FridgeDoctor.PT
             var c = data.GetColor();
             _KPA.color = c;
             _PSIG.color = c;
-
-            data = null;
         }
     }
 }

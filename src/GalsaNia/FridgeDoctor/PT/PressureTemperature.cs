@@ -72,8 +72,6 @@ namespace GalsaNia.FridgeDoctor.PT
             sr.velocity = new Vector2(0, 1);
 
             sv.Transition(1);
-
-            data = null;
         }
 
         public void ClearEntries()

@@ -13,8 +13,6 @@ namespace GalsaNia.FridgeDoctor.RFE
             myText.text += text;
             var txt = myText.text;
 
-            myText.text = txt;
-
             if (autoSize)
             {
                 if (txt.Length >= 600)

@@ -85,7 +85,7 @@ namespace GalsaNia.FridgeDoctor.RFE
             else
             {
                 entry_id4.gameObject.SetActive(false);
-                entry_id5_text.gameObject.SetActive(false);
+                entry_id5_text.SetActive(false);
                 entry_id5_text.transform.parent.gameObject.SetActive(false);
             }
         }
