@@ -28,9 +28,9 @@ namespace GalsaNia.FridgeDoctor.EFS
             // duplicating entries.
             if (!isLoaded)
             {
-                var cld = JsonHelper.LoadJson<List<MFSData>>("efs_entries");
+                var dataList = JsonHelper.LoadJson<List<MFSData>>("efs_entries");
 
-                foreach (var d in cld)
+                foreach (var d in dataList)
                 {
                     var g = Instantiate(entryTemplate);
 

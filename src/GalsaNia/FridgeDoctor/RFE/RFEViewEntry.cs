@@ -46,12 +46,12 @@ namespace GalsaNia.FridgeDoctor.RFE
             entry_id0.text = data.GetItemById(0).text;
             entry_id2.text = data.GetItemById(2).text;
 
-            var t3 = data.GetItemById(3);
+            var item3 = data.GetItemById(3);
 
-            if (t3.type.Equals("bullet"))
+            if (item3.type.Equals("bullet"))
             {
                 entry_id3_text.SetActive(false);
-                foreach (var item in t3.texts)
+                foreach (var item in item3.texts)
                 {
                     var instance = Instantiate(entry_id3_bullet);
                     instance.transform.SetParent(entry_id3_bullet.transform.parent, worldPositionStays: false);
@@ -64,7 +64,7 @@ namespace GalsaNia.FridgeDoctor.RFE
             {
                 entry_id3_text.SetActive(true);
                 entry_id3_text.GetComponent<RFEBulletEntry>().Clear();
-                entry_id3_text.GetComponent<RFEBulletEntry>().SetValue(t3.text, true);
+                entry_id3_text.GetComponent<RFEBulletEntry>().SetValue(item3.text, true);
             }
 
 
@@ -73,11 +73,11 @@ namespace GalsaNia.FridgeDoctor.RFE
             {
                 entry_id4.text = data.GetItemById(4).text;
 
-                var t5 = data.GetItemById(5);
+                var item5 = data.GetItemById(5);
 
                 entry_id5_text.SetActive(true);
                 entry_id5_text.GetComponent<RFEBulletEntry>().Clear();
-                entry_id5_text.GetComponent<RFEBulletEntry>().SetValue(t5.text);
+                entry_id5_text.GetComponent<RFEBulletEntry>().SetValue(item5.text);
 
                 entry_id5_text.transform.parent.gameObject.SetActive(true);
                 entry_id4.gameObject.SetActive(true);

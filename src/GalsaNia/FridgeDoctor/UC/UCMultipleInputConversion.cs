@@ -161,7 +161,7 @@ namespace GalsaNia.FridgeDoctor.UC
         /// Public so UnitConversion can jump straight to a formula. It builds one input view per
         /// UCInput, in data order.
         /// </summary>
-        public void OnSubItemClicked(UCSubItem _input)
+        public void OnSubItemClicked(UCSubItem _item)
         {
 
             if (inputLst.Count > 0)
@@ -174,7 +174,7 @@ namespace GalsaNia.FridgeDoctor.UC
                 inputLst.Clear();
             }
 
-            foreach (UCInput input in _input.inputs)
+            foreach (UCInput input in _item.inputs)
             {
                 GameObject g = Instantiate(inputViewTemplate);
                 g.transform.SetParent(inputViewTemplate.transform.parent, false);
@@ -184,13 +184,13 @@ namespace GalsaNia.FridgeDoctor.UC
                 inputLst.Add(g);
             }
 
-            currentItem = _input;
+            currentItem = _item;
 
             // Clears the previous formula's result so stale output is not shown next to new
             // inputs.
             resultTxt.text = string.Empty;
             toTxt.text = string.Empty;
-            title.text = _input.text;
+            title.text = _item.text;
             sub_sc.Transition(2);
         }
 
